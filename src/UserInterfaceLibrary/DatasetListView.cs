@@ -232,7 +232,7 @@ namespace UserInterfaceLibrary
         public void FillFromDataset(DataSet data, int[] hash)
         {
             // clean up view
-            { this.Items.Clear(); this.VirtualListSize = 0; this.internalListViewItemCache = null; }
+            { if (!this.VirtualMode) { this.Items.Clear(); } this.VirtualListSize = 0; this.internalListViewItemCache = null; }
             // if nothing to do, get out while you can
             if (hash == null || data == null)
             {
