@@ -6,21 +6,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class MassLynxBrowseTests : IDisposable
+    public class MassLynxBrowseTests : TemporaryFolder
     {
-        private string folder;
-
-        public MassLynxBrowseTests()
-        {
-            this.folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
-        }
-
         [Fact]
         public void ProjectIsAcceptedOrCancelled()
         {

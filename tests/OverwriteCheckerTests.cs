@@ -5,21 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class OverwriteCheckerTests : IDisposable
+    public class OverwriteCheckerTests : TemporaryFolder
     {
-        private string folder;
-
-        public OverwriteCheckerTests()
-        {
-            this.folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
-        }
-
         private string[] Files(params string[] names)
         {
             string[] files = new string[names.Length];
