@@ -301,13 +301,12 @@ namespace UserInterfaceLibrary
             // has been previously cached.
 
             int newCacheSize = e.EndIndex - e.StartIndex + 1;
-            // Despite its name, this value holds the start of the newly requested range.
-            int endOfRange = e.StartIndex;
+            int newCacheStartIndex = e.StartIndex;
             int currentCacheSize = (internalListViewItemCache != null) ? internalListViewItemCache.Count : 0;
             int currentCacheStartIndex = internalListViewItemCacheStartIndex;
 
             // The same range as before has been requested, so the existing cache is kept.
-            if (newCacheSize == currentCacheSize && endOfRange == currentCacheStartIndex)
+            if (newCacheSize == currentCacheSize && newCacheStartIndex == currentCacheStartIndex)
             {
                  return;
             }
@@ -316,35 +315,35 @@ namespace UserInterfaceLibrary
             int reusableItemCount = 0;
 
             // Calculate overlap
-            if (currentCacheStartIndex < endOfRange)
+            if (currentCacheStartIndex < newCacheStartIndex)
             {
                 // Example: the old cache covers rows 10–29 and the new request is rows 15–34; rows
                 // 15–29 overlap, so 15 items can be reused.
-                if (currentCacheStartIndex + currentCacheSize > endOfRange)
+                if (currentCacheStartIndex + currentCacheSize > newCacheStartIndex)
                 {
-                    oldOverlapStartIndex = endOfRange; // relative to whole list, which is where we're really coming from
-                    reusableItemCount = currentCacheStartIndex + currentCacheSize - endOfRange; // how many of our current items can we reuse
+                    oldOverlapStartIndex = newCacheStartIndex; // relative to whole list, which is where we're really coming from
+                    reusableItemCount = currentCacheStartIndex + currentCacheSize - newCacheStartIndex; // how many of our current items can we reuse
                     if (reusableItemCount > newCacheSize)
                     {
                         reusableItemCount = newCacheSize; // stop at the end of the list
                     }
                 }
             }
-            else if (currentCacheStartIndex > endOfRange)
+            else if (currentCacheStartIndex > newCacheStartIndex)
             {
                 // Example: the old cache covers rows 20–39 and the new request is rows 10–29; rows
                 // 20–29 overlap, so 10 items can be reused.
-                if (endOfRange + newCacheSize > currentCacheStartIndex)
+                if (newCacheStartIndex + newCacheSize > currentCacheStartIndex)
                 {
                     oldOverlapStartIndex = currentCacheStartIndex; // relative to whole list, which is where we're really coming from
-                    reusableItemCount = endOfRange + newCacheSize - currentCacheStartIndex; // how many of our current items can we reuse
+                    reusableItemCount = newCacheStartIndex + newCacheSize - currentCacheStartIndex; // how many of our current items can we reuse
                     if (reusableItemCount > currentCacheSize)
                     {
                         reusableItemCount = currentCacheSize; // stop at the end of the old list
                     }
                 }
             }
-            else // currentCacheStartIndex == endOfRange
+            else // currentCacheStartIndex == newCacheStartIndex
             {
                  reusableItemCount = currentCacheSize > newCacheSize ? newCacheSize : currentCacheSize;
             }
