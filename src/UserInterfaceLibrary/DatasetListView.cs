@@ -250,9 +250,6 @@ namespace UserInterfaceLibrary
             // Keep a reference to the dataSet rather than a copy, so rows are read from it later
             // when they are displayed.
             dataSet = data;
-            // establish list size
-            int dataRowCount = data.Dic.Count;
-            int columnCount = this.Columns.Count;
             // and generate a reference list from the dataSet
             referenceList = new List<Int32>();
             Dictionary<int, DataRow>.Enumerator e = data.Dic.GetEnumerator();

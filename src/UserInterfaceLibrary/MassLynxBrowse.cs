@@ -56,7 +56,6 @@ namespace UserInterfaceLibrary
             bool accepted = false;
             System.IntPtr intPtrParent   = System.IntPtr.Zero;
             System.IntPtr intPtrProjName = System.IntPtr.Zero;
-            String projName      = null;
             // A null return from the native dialog means the user cancelled; in that case the
             // project argument is left unchanged.
             intPtrProjName = SelectProjectFilename(intPtrParent, project);
@@ -65,8 +64,7 @@ namespace UserInterfaceLibrary
             {
                 // The returned string is read as ANSI and copied; this code never frees the native
                 // buffer it came from.
-                projName = Marshal.PtrToStringAnsi(intPtrProjName);
-                project = projName;
+                project = Marshal.PtrToStringAnsi(intPtrProjName);
                 accepted = true;
             }
 
