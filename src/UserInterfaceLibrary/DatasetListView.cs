@@ -232,7 +232,12 @@ namespace UserInterfaceLibrary
         public void FillFromDataset(DataSet data, int[] hash)
         {
             // clean up view
-            { if (!this.VirtualMode) { this.Items.Clear(); } this.VirtualListSize = 0; this.internalListViewItemCache = null; }
+            if (!this.VirtualMode)
+            {
+                this.Items.Clear();
+            }
+            this.VirtualListSize = 0;
+            this.internalListViewItemCache = null;
             // if nothing to do, get out while you can
             if (hash == null || data == null)
             {
